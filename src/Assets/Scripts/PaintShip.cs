@@ -30,9 +30,9 @@ public class PaintShip : MonoBehaviour
 
     public void updateShip()
     {
-        ship.sprite = paintShip(new Color32((byte)bodyR.value, (byte)bodyG.value, (byte)bodyB.value, (byte)255),
-                                new Color32((byte)wingsR.value, (byte)wingsG.value, (byte)wingsB.value, (byte)255),
-                                new Color32((byte)secondaryR.value, (byte)secondaryG.value, (byte)secondaryB.value, (byte)255));
+        ship.sprite = paintShip(new Color32((byte)bodyR.value, (byte)bodyG.value, (byte)bodyB.value, 255),
+                                new Color32((byte)wingsR.value, (byte)wingsG.value, (byte)wingsB.value, 255),
+                                new Color32((byte)secondaryR.value, (byte)secondaryG.value, (byte)secondaryB.value, 255));
     }
 
     Sprite paintShip(Color32 body, Color32 wings, Color32 secondary)

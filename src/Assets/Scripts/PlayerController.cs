@@ -111,7 +111,7 @@ public class PlayerController : MonoBehaviour
     }
 
     void updateHealthbar() {
-        float newWidth = (float)health/(float)maxHealth;
+        float newWidth = (float)health/maxHealth;
         if (newWidth > 0)
         {
             healthBar.localScale = new Vector2(newWidth, 1);
@@ -122,7 +122,7 @@ public class PlayerController : MonoBehaviour
 
     void updateEnergybar()
     {
-        float newWidth = (float)energy / (float)maxEnergy;
+        float newWidth = (float)energy / maxEnergy;
         if (newWidth > 0)
         {
             energyBar.localScale = new Vector2(newWidth, 1);
