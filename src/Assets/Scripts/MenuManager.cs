@@ -22,8 +22,6 @@ public class MenuManager : MonoBehaviour
         ship = paintShip.currentSprite;
 
         SceneManager.LoadScene(1);
-
-        GameObject player = GameObject.FindGameObjectWithTag("Player");
     }
 
     public void leaveGame()
