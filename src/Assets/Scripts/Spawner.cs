@@ -34,10 +34,10 @@ public class Spawner : MonoBehaviour
 
         for (int i = 0; i < 4; i++)
         {
-            Vector2 pos = new Vector2(Random.Range(-31, 32), Random.Range(-31, 32));
-            Vector2 pos1 = new Vector2(Random.Range(-31, 32), Random.Range(-31, 32));
-            GameObject newBattery = Instantiate(battery, pos, Quaternion.identity);
-            GameObject newRepair = Instantiate(repair, pos1, Quaternion.identity);
+            Vector2 batteryPos = new Vector2(Random.Range(-31, 32), Random.Range(-31, 32));
+            Vector2 repairPos = new Vector2(Random.Range(-31, 32), Random.Range(-31, 32));
+            Instantiate(battery, batteryPos, Quaternion.identity);
+            Instantiate(repair, repairPos, Quaternion.identity);
         }
     }
 }
