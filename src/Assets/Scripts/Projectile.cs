@@ -29,8 +29,8 @@ public class Projectile : MonoBehaviour
         if (TestIfTagHit(other.tag))
         {
             Destroy(gameObject);
-            GameObject newprojectile = Instantiate(impact, transform.position, Quaternion.identity);
-            Destroy(newprojectile, 1f);
+            GameObject newImpact = Instantiate(impact, transform.position, Quaternion.identity);
+            Destroy(newImpact, 1f);
         }
     }
 
