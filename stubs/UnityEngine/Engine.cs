@@ -140,9 +140,9 @@ namespace UnityEngine
             copy.transform.rotation = rotation;
             foreach (var c in original.GetComponents<Component>().Where(c => c is not Transform))
             {
-                var field = (Component)c.MemberwiseClone();
-                field.gameObject = copy;
-                copy.components.Add(field);
+                var clone = (Component)c.MemberwiseClone();
+                clone.gameObject = copy;
+                copy.components.Add(clone);
             }
             Engine.Send(copy, "Awake");
             return copy;
