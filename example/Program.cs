@@ -1,4 +1,4 @@
-// The start: plays the host's part. Loads the menu, then reads the commands of ../shared/JOBS.md from standard input.
+// The start: plays the host's part. Loads the menu, then reads the commands README.md lists from standard input.
 using System;
 using System.Linq;
 using UnityEngine;
