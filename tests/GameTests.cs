@@ -14,6 +14,7 @@ public class GameTests
     static PlayerController Player => GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
     static GameObject Enemy => GameObject.FindGameObjectWithTag("Enemy");
     static GameManager Game => GameObject.Find("WorldController").GetComponent<GameManager>();
+    static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
     static string Shown(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     // A game whose enemy and pickups are parked far ahead; the ship heads up, toward the pointer.
@@ -135,8 +136,9 @@ public class GameTests
         ShootEnemy();
         Assert.True(enemy == null);
         Assert.Equal((100, 1), (Game.currency, Game.totalEnemiesKilled));
+        var impact = GameObject.Find("Impact(Clone)");
         Scenes.Play(1.1f);
-        Assert.Null(GameObject.Find("Impact(Clone)"));
+        Assert.True(impact == null);
     }
 
     [Fact]
@@ -201,6 +203,7 @@ public class GameTests
         var clips = new[] { battery, repair }.Select(o => o.GetComponent<AudioSource>().clip);
         Place(battery, 0, player.transform.position.y + 1.5f, 0);
         Place(repair, 0, player.transform.position.y + 2, 0);
+        AudioSource.played.Clear(); // a pickup spawned on the ship was taken in the first frame
         PlayUntil(() => repair == null);
         Assert.True(battery == null);
         Assert.Equal((100, 75), (player.energy, player.health));
@@ -224,6 +227,7 @@ public class GameTests
     {
         var player = StartGame();
         player.transform.position = new Vector3(100, 100);
+        int batteries = Count("Battery"), repairs = Count("Repair");
         Object.Destroy(Enemy);
         Scenes.Play(2 * Frame);
         var enemies = GameObject.FindGameObjectsWithTag("Enemy");
@@ -234,7 +238,7 @@ public class GameTests
             Assert.True(p.x == MathF.Round(p.x) && p.y == MathF.Round(p.y) && Math.Abs(p.x) <= 31 && Math.Abs(p.y) <= 31);
             Assert.Same(player.transform, e.GetComponent<EnemyMovement>().player);
         }
-        Assert.Equal((8, 8), (GameObject.FindGameObjectsWithTag("Battery").Length, GameObject.FindGameObjectsWithTag("Repair").Length));
+        Assert.Equal((batteries + 4, repairs + 4), (Count("Battery"), Count("Repair")));
     }
 
     [Fact]
