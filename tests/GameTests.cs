@@ -203,7 +203,7 @@ public class GameTests
         var clips = new[] { battery, repair }.Select(o => o.GetComponent<AudioSource>().clip);
         Place(battery, 0, player.transform.position.y + 1.5f, 0);
         Place(repair, 0, player.transform.position.y + 2, 0);
-        AudioSource.played.Clear(); // a pickup spawned on the ship was taken in the first frame
+        AudioSource.played.Clear(); // a pickup spawned on the ship may be taken in the first frame
         PlayUntil(() => repair == null);
         Assert.True(battery == null);
         Assert.Equal((100, 75), (player.energy, player.health));
